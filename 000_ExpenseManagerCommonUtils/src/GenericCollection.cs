@@ -1,0 +1,8 @@
+using System.Collections.Generic;
+
+namespace ExpenseManager.CommonUtils
+{
+    public class GenericCollection<T> : List<T>
+    {
+    }
+}
