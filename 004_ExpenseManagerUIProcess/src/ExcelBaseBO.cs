@@ -12,7 +12,7 @@ namespace ExpenseManager.UI.Process
             IExcelFactory instance = null;
             switch (excelFormat)
             {
-                case ExcelFormat.Expense:
+                case ExcelFormat.ExpenseFormat:
                     instance = new ExpenseExcelBO();
                     break;
             }

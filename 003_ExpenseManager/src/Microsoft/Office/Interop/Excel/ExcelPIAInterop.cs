@@ -7,11 +7,10 @@ using System.Runtime.InteropServices;
 namespace Microsoft.Office.Interop.Excel
 {
 	/// <summary>
-	/// Embedded interop type: only these members are declared, and each keeps its DispId so
+	/// Interop type: only these members are declared, and each keeps its DispId so
 	/// late-bound calls reach the right Excel member.
 	/// </summary>
 	[Guid("000208DA-0000-0000-C000-000000000046")]
-	[TypeIdentifier]
 	[ComImport]
 	public interface _Workbook
 	{
@@ -35,7 +34,12 @@ namespace Microsoft.Office.Interop.Excel
 		}
 	}
 
-	[TypeIdentifier]
+	[Guid("00020819-0000-0000-C000-000000000046")]
+	[ComImport]
+	public interface Workbook : _Workbook
+	{
+	}
+
 	[Guid("000208D8-0000-0000-C000-000000000046")]
 	[ComImport]
 	public interface _Worksheet
@@ -63,7 +67,6 @@ namespace Microsoft.Office.Interop.Excel
 	/// <summary>
 	/// Each value must match Excel's constant exactly, because it is sent to Excel as is.
 	/// </summary>
-	[TypeIdentifier("00020813-0000-0000-c000-000000000046", "Microsoft.Office.Interop.Excel.XlBorderWeight")]
 	public enum XlBorderWeight
 	{
 		xlHairline = 1,
@@ -75,7 +78,6 @@ namespace Microsoft.Office.Interop.Excel
 	/// <summary>
 	/// Excel's own constants, including negative ones such as -4142 for no line.
 	/// </summary>
-	[TypeIdentifier("00020813-0000-0000-c000-000000000046", "Microsoft.Office.Interop.Excel.XlLineStyle")]
 	public enum XlLineStyle
 	{
 		xlContinuous = 1,
@@ -93,7 +95,6 @@ namespace Microsoft.Office.Interop.Excel
 	/// </summary>
 	[DefaultMember("_Default")]
 	[Guid("00020855-0000-0000-C000-000000000046")]
-	[TypeIdentifier]
 	[InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
 	[ComImport]
 	public interface Borders : IEnumerable
@@ -127,7 +128,6 @@ namespace Microsoft.Office.Interop.Excel
 	}
 
 	[DefaultMember("_Default")]
-	[TypeIdentifier]
 	[Guid("000208DB-0000-0000-C000-000000000046")]
 	[ComImport]
 	public interface Workbooks : IEnumerable
@@ -143,7 +143,6 @@ namespace Microsoft.Office.Interop.Excel
 	}
 
 	[Guid("000208D7-0000-0000-C000-000000000046")]
-	[TypeIdentifier]
 	[ComImport]
 	public interface Sheets : IEnumerable
 	{
@@ -167,7 +166,6 @@ namespace Microsoft.Office.Interop.Excel
 	}
 
 	[DefaultMember("_Default")]
-	[TypeIdentifier]
 	[Guid("00020846-0000-0000-C000-000000000046")]
 	[InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
 	[ComImport]
