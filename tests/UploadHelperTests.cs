@@ -56,5 +56,21 @@ namespace ExpenseManager.Tests
             Assert.Contains("<td>Jan$A1:D6</td></tr>\n<tr><td><b>Total Rows :</b> : </td><td>4</td>", log);
             Assert.Contains("<td>Feb$A1:D3</td></tr>\n<tr><td><b>Total Rows :</b> : </td><td>2</td>", log);
         }
+
+        [Fact]
+        public void ProcessExcelWithoutExpenseSheetWritesTotalAndLog()
+        {
+            var folder = TestWorkbook.NewFolder();
+            var workbook = TestWorkbook.Create(folder + "names.xls",
+                ("Names", new[] { new object[] { "Name", "Amount" }, new object[] { "Rent", 5 } }));
+            UploadHelper.UploadPath = folder;
+            var uploadHelper = UploadHelper.GetInstance();
+
+            uploadHelper.ProcessExcel(workbook);
+
+            Assert.Equal(new[] { "Particulars|Debit|Credit", "Total|0|0" },
+                TestWorkbook.Rows(TestWorkbook.Open(folder + uploadHelper.SavedFileName), "Complete Report"));
+            Assert.Single(Directory.GetFiles(folder, "Log*.html"));
+        }
     }
 }

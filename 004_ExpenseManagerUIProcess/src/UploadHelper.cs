@@ -110,9 +110,8 @@ namespace ExpenseManager.UI.Process
 
             }
 
-            // Runs even when no sheet was valid, and First throws if the workbook has no sheets at
-            // all.
-            ExpenseProcesHelper.GenerateCompleteReport(excelInfoList.First().FileName, allExpenses, excelInfoList.First());
+            // Runs even when no sheet was valid.
+            ExpenseProcesHelper.GenerateCompleteReport(excelFilePath, allExpenses, excelInfoList.FirstOrDefault());
 
             // Ensures the log always has at least one entry, marking the workbook as invalid when
             // nothing was read.
@@ -132,7 +131,7 @@ namespace ExpenseManager.UI.Process
             UploadBugLogger.GenerateLogFile(uploadResults, UploadPath);
             
             // Borders are drawn last, after every report sheet has been written.
-            ExpenseProcesHelper.DrawBorder(excelInfoList.First().FileName);
+            ExpenseProcesHelper.DrawBorder(excelFilePath);
         }
 
         private void GenericUpload(string filename)
