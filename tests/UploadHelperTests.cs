@@ -72,5 +72,22 @@ namespace ExpenseManager.Tests
                 TestWorkbook.Rows(TestWorkbook.Open(folder + uploadHelper.SavedFileName), "Complete Report"));
             Assert.Single(Directory.GetFiles(folder, "Log*.html"));
         }
+
+        [Fact]
+        public void ProcessExcelFromBytesSavesStampedCopyWithReports()
+        {
+            var folder = TestWorkbook.NewFolder();
+            var bytes = File.ReadAllBytes(TestWorkbook.Create(TestWorkbook.NewFolder() + "source.xls",
+                ("Mar", new[] { TestWorkbook.Header, new object[] { new DateTime(2024, 3, 1), "Rent", 5, null } })));
+            UploadHelper.UploadPath = folder;
+            var uploadHelper = UploadHelper.GetInstance();
+
+            uploadHelper.ProcessExcel("march.xls", bytes);
+
+            Assert.StartsWith("march", uploadHelper.SavedFileName);
+            Assert.Equal(new[] { "Particulars|Debit|Credit", "Rent|5|0", "Total|5|0" },
+                TestWorkbook.Rows(TestWorkbook.Open(folder + uploadHelper.SavedFileName), "Mar_Report"));
+            Assert.Single(Directory.GetFiles(folder, "Log*.html"));
+        }
     }
 }

@@ -155,7 +155,7 @@ namespace ExpenseManager.UI.Process
             FileUploadFactory fileUpload = new GenericFileUpload();
             // The byte upload adds its own separator, while the path-based overload relies on
             // UploadPath already ending in one.
-            fileUpload.UploadPath = UploadPath + "\\";
+            fileUpload.UploadPath = UploadPath + Path.DirectorySeparatorChar;
             fileUpload.UploadFile(filename, fileBytes);
 
             _savedFilename = Path.GetFileName(fileUpload.FileName);
