@@ -1,5 +1,6 @@
 // Stand-in for the Jet OLE DB provider (Windows only): the "Excel 8.0" driver over a workbook
-// that NPOI reads and writes. Only the members this project calls.
+// that NPOI reads and writes, and the "Text" driver over the files of a folder. Only the members
+// this project calls.
 using System.Collections.Generic;
 using System.Data.Common;
 using System.IO;
@@ -31,13 +32,22 @@ namespace System.Data.OleDb
         /// </summary>
         internal bool HasHeader
         {
-            get { return !_extendedProperties.Contains("HDR=NO", StringComparer.OrdinalIgnoreCase); }
+            get { return !HasProperty("HDR=NO"); }
+        }
+
+        /// <summary>
+        /// "Text": Data Source is a folder and each file in it a table.
+        /// </summary>
+        private bool IsText
+        {
+            get { return HasProperty("Text"); }
         }
 
         public void Open()
         {
-            using (var stream = File.OpenRead(_dataSource))
-                _workbook = WorkbookFactory.Create(stream);
+            if (!IsText)
+                using (var stream = File.OpenRead(_dataSource))
+                    _workbook = WorkbookFactory.Create(stream);
             State = ConnectionState.Open;
         }
 
@@ -73,6 +83,8 @@ namespace System.Data.OleDb
         /// </summary>
         internal List<object[]> ReadRows(string table)
         {
+            if (IsText)
+                return ReadLines(table);
             string range;
             var sheet = GetSheet(table, out range);
             var area = range.Length == 0 ? UsedArea.Of(sheet) : CellRangeAddress.ValueOf(range);
@@ -84,6 +96,18 @@ namespace System.Data.OleDb
                     .Select(c => CellValue(row == null ? null : row.GetCell(c))).ToArray());
             }
             return rows;
+        }
+
+        /// <summary>
+        /// A line a row, split on tabs with FMT=TabDelimited and else on commas.
+        /// </summary>
+        private List<object[]> ReadLines(string table)
+        {
+            var delimiter = HasProperty("FMT=TabDelimited") ? '\t' : ',';
+            var lines = File.ReadAllLines(Path.Combine(_dataSource, table)).Select(line => line.Split(delimiter)).ToList();
+            var width = lines.Count == 0 ? 0 : lines.Max(fields => fields.Length);
+            return lines.Select(fields => Enumerable.Range(0, width)
+                .Select(c => c < fields.Length && fields[c].Length > 0 ? (object)fields[c] : DBNull.Value).ToArray()).ToList();
         }
 
         /// <summary>
@@ -134,6 +158,11 @@ namespace System.Data.OleDb
             if (sheet == null)
                 throw new OleDbException("The table '" + table + "' could not be found.");
             return sheet;
+        }
+
+        private bool HasProperty(string property)
+        {
+            return _extendedProperties.Contains(property, StringComparer.OrdinalIgnoreCase);
         }
 
         private static object CellValue(ICell cell)
