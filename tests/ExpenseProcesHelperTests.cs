@@ -28,5 +28,16 @@ namespace ExpenseManager.Tests
             ExpenseProcesHelper.CreateTable(workbook, "Jan_Report");
             Assert.Equal("Particulars|Debit|Credit", TestWorkbook.Rows(TestWorkbook.Open(workbook), "Jan_Report")[0]);
         }
+
+        [Fact]
+        public void GroupByDateSumsOneSheetsExpensesPerDate()
+        {
+            var expenses = ExpenseProcesHelper.GetExpenses(ExcelDataReaderTests.CreateJan(), "Jan$").UploadData;
+
+            var byDate = ExpenseProcesHelper.GroupByDate(expenses);
+
+            Assert.Equal(new[] { 6m, 15m, 24m, 33m }, byDate.Select(d => d.DebitSum));
+            Assert.Equal(expenses.Select(e => e.Date).Distinct(), byDate.Select(d => d.Particulars));
+        }
     }
 }

@@ -9,7 +9,8 @@ namespace System.Data.OleDb
 {
     public class OleDbCommand : IDisposable
     {
-        private const string Table = @"\[(?<table>[^\]]*)\]";
+        // A table name in brackets, or without them as in "select * from Jan$A1:B5".
+        private const string Table = @"(\[(?<table>[^\]]*)\]|(?<table>[^\s(]+))";
         private static readonly Regex Select = new Regex(@"^\s*select\s+(top\s+(?<top>\d+)\s+)?(?<what>count\(\*\)|\*)\s+from\s+" + Table + @"\s*$", RegexOptions.IgnoreCase);
         private static readonly Regex Create = new Regex(@"^\s*create\s+table\s+" + Table + @"\s*\((?<columns>.*)\)\s*$", RegexOptions.IgnoreCase);
         private static readonly Regex Insert = new Regex(@"^\s*insert\s+into\s+" + Table + @"\s*\((?<columns>[^)]*)\)\s*values\s*\((?<values>.*)\)\s*$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
