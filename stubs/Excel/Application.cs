@@ -3,6 +3,7 @@
 // caller reaches throw NotSupportedException.
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.IO;
 using ExpenseManager.Stubs;
 using NPOI.SS.UserModel;
@@ -198,7 +199,12 @@ namespace Microsoft.Office.Interop.Excel
 
         private void Apply()
         {
-            var border = BorderStyle();
+            var border = GetBorderStyle();
+            var borders = new Dictionary<string, object>
+            {
+                { CellUtil.BORDER_TOP, border }, { CellUtil.BORDER_BOTTOM, border },
+                { CellUtil.BORDER_LEFT, border }, { CellUtil.BORDER_RIGHT, border }
+            };
             for (var r = _area.FirstRow; r <= _area.LastRow; r++)
             {
                 var row = _sheet.GetRow(r) ?? _sheet.CreateRow(r);
@@ -206,29 +212,25 @@ namespace Microsoft.Office.Interop.Excel
                 {
                     var cell = row.GetCell(c) ?? row.CreateCell(c);
                     // Finds a style of the workbook that differs only in its borders, or makes one.
-                    CellUtil.SetCellStyleProperties(cell, new System.Collections.Generic.Dictionary<string, object>
-                    {
-                        { CellUtil.BORDER_TOP, border }, { CellUtil.BORDER_BOTTOM, border },
-                        { CellUtil.BORDER_LEFT, border }, { CellUtil.BORDER_RIGHT, border }
-                    });
+                    CellUtil.SetCellStyleProperties(cell, borders);
                 }
             }
         }
 
-        private NPOI.SS.UserModel.BorderStyle BorderStyle()
+        private BorderStyle GetBorderStyle()
         {
             if (Convert.ToInt32(_lineStyle) == (int)XlLineStyle.xlLineStyleNone)
-                return NPOI.SS.UserModel.BorderStyle.None;
+                return BorderStyle.None;
             switch ((XlBorderWeight)Convert.ToInt32(_weight))
             {
                 case XlBorderWeight.xlHairline:
-                    return NPOI.SS.UserModel.BorderStyle.Hair;
+                    return BorderStyle.Hair;
                 case XlBorderWeight.xlMedium:
-                    return NPOI.SS.UserModel.BorderStyle.Medium;
+                    return BorderStyle.Medium;
                 case XlBorderWeight.xlThick:
-                    return NPOI.SS.UserModel.BorderStyle.Thick;
+                    return BorderStyle.Thick;
                 default:
-                    return NPOI.SS.UserModel.BorderStyle.Thin;
+                    return BorderStyle.Thin;
             }
         }
 
