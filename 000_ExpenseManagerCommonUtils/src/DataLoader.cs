@@ -1,11 +1,16 @@
 using System;
+using System.Collections.Generic;
 using System.Data.OleDb;
 using System.Globalization;
+using System.Linq;
+using System.Reflection;
 
 namespace ExpenseManager.CommonUtils
 {
     public static class DataLoader<T> where T : new()
     {
+        private static readonly List<PropertyInfo> TokenProperties = CommonUtil.GetTokenProperties(typeof(T)).ToList();
+
         /// <summary>
         /// Makes a T from the reader's current row: each token property takes the column of its
         /// token's name; a blank cell gives "" to a string and 0 to a number.
@@ -13,7 +18,7 @@ namespace ExpenseManager.CommonUtils
         public static T LoadRecord(OleDbDataReader reader)
         {
             var record = new T();
-            foreach (var property in CommonUtil.GetTokenProperties(typeof(T)))
+            foreach (var property in TokenProperties)
             {
                 var value = reader[CommonUtil.GetTokenName(property)];
                 if (value == DBNull.Value)
