@@ -16,7 +16,7 @@ namespace ExpenseManager.Tests
             var info = Assert.Single(new ExcelParser(workbook).GetExcelInfo());
 
             Assert.Equal("Dotted$", info.SheetName);
-            Assert.Equal(2, info.Count);
+            Assert.Equal(1, info.Count);
             Assert.Equal(ExcelFormat.ExpenseFormat, info.ExcelFormat);
         }
     }

@@ -68,9 +68,9 @@ namespace System.Data.OleDb
             var result = new DataTable("Table");
             if (select.Groups["what"].Value != "*")
             {
-                // count(*) is the table's row count, its header row included.
+                // count(*) counts the records: with HDR=YES the header row is not one.
                 result.Columns.Add("Expr1000", typeof(int));
-                result.Rows.Add(rows.Count);
+                result.Rows.Add(rows.Count - (_connection.HasHeader && rows.Count > 0 ? 1 : 0));
                 return result;
             }
             var hasHeader = _connection.HasHeader && rows.Count > 0;

@@ -181,12 +181,13 @@ namespace ExpenseManager.ExcelProcessor
         {
             var rowCount = 1;
             // This always counts rows in the first sheet, because ExecuteExcelReader fills {0}
-            // with that name.
+            // with that name. count(*) leaves out the header row (HDR=YES), so it is added back.
             var reader = ExecuteExcelReader("Select count(*) from [{0}]");
             if (reader.Read())
             {
-                rowCount = Convert.ToInt32((reader)[0]);
+                rowCount = Convert.ToInt32((reader)[0]) + 1;
             }
+            reader.Close();
             return rowCount;
         }
 

@@ -10,9 +10,9 @@ namespace ExpenseManager.ExcelProcessor
     {
         private string GetRange()
         {
-            // Built as sheet name, start column, header row, ':', end column, row count; for
-            // example "Sheet1$" with A, 1, D and 50 gives "Sheet1$A1:D50".
-            return string.Format("{0}{1}{2}:{3}{4}", this.SheetName, this.StartColumn, this.HeaderRow, this.EndColumn, this.Count);
+            // Built as sheet name, start column, header row, ':', end column, header row plus row
+            // count; for example "Sheet1$" with A, 1, D and 50 rows gives "Sheet1$A1:D51".
+            return string.Format("{0}{1}{2}:{3}{4}", this.SheetName, this.StartColumn, this.HeaderRow, this.EndColumn, this.HeaderRow + this.Count);
         }
         public string FileName { get; set; }
 

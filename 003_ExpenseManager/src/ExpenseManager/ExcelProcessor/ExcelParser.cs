@@ -66,8 +66,8 @@ namespace ExpenseManager.ExcelProcessor
 
 
         /// <summary>
-        /// Lists sheets whose row count query returns more than one, so a sheet holding only a
-        /// header row or nothing is skipped.
+        /// Lists sheets whose row count query, which leaves out the header row, returns at least
+        /// one, so a sheet holding only a header row or nothing is skipped.
         /// </summary>
         private List<ExcelInfo> getSheetsWithRecords(ExcelDataReader excelReader)
         {
@@ -81,7 +81,7 @@ namespace ExpenseManager.ExcelProcessor
                 if (countReader != null && countReader.FieldCount > 0 && countReader.Read())
                 {
                     var count = Convert.ToInt32((countReader)[0]);
-                    if (count > 1)
+                    if (count > 0)
                     {
                         var exInfo = new ExcelInfo { SheetName = sheet, Count = count };
                         exInfoList.Add(exInfo);
