@@ -63,7 +63,7 @@ namespace ExpenseManager.Tests
             var folder = TestWorkbook.NewFolder();
             var workbook = TestWorkbook.Create(folder + "names.xls",
                 ("Names", new[] { new object[] { "Name", "Amount" }, new object[] { "Rent", 5 } }));
-            UploadHelper.UploadPath = folder;
+            UploadHelper.UploadPath = Path.TrimEndingDirectorySeparator(folder);
             var uploadHelper = UploadHelper.GetInstance();
 
             uploadHelper.ProcessExcel(workbook);
@@ -79,7 +79,7 @@ namespace ExpenseManager.Tests
             var folder = TestWorkbook.NewFolder();
             var bytes = File.ReadAllBytes(TestWorkbook.Create(TestWorkbook.NewFolder() + "source.xls",
                 ("Mar", new[] { TestWorkbook.Header, new object[] { new DateTime(2024, 3, 1), "Rent", 5, null } })));
-            UploadHelper.UploadPath = folder;
+            UploadHelper.UploadPath = Path.TrimEndingDirectorySeparator(folder);
             var uploadHelper = UploadHelper.GetInstance();
 
             uploadHelper.ProcessExcel("march.xls", bytes);

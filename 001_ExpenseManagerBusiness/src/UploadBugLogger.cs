@@ -42,8 +42,7 @@ namespace ExpenseManager.Business
             // collection order.
             string resultHtmlFormat = sb + uploadResults.Aggregate(string.Empty, (current, uploadResult) => current + string.Format(GetUploadLogHtmlFormat(), WebUtility.HtmlEncode(uploadResult.SheetName), uploadResult.TotalRowCount, uploadResult.UploadDuration));
             resultHtmlFormat += "</table></body>";
-            // uploadPath is joined by plain concatenation, so it needs its own trailing separator.
-            string htmlFile = uploadPath + uploadResults.First().HtmlLogFileName;
+            string htmlFile = Path.Combine(uploadPath, uploadResults.First().HtmlLogFileName);
             // An existing file with the same name is overwritten.
             File.WriteAllText(htmlFile, resultHtmlFormat);
             return htmlFile;

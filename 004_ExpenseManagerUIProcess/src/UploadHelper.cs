@@ -68,9 +68,7 @@ namespace ExpenseManager.UI.Process
 
         private void ExcelUpload()
         {
-            // UploadPath must end with a separator here, because it is concatenated directly with
-            // the saved name.
-            var excelFilePath = UploadPath + _savedFilename;
+            var excelFilePath = Path.Combine(UploadPath, _savedFilename);
 
             GenericCollection<UploadResult> uploadResults = new GenericCollection<UploadResult>();
             var excelParser = new ExcelParser(excelFilePath);
@@ -140,9 +138,9 @@ namespace ExpenseManager.UI.Process
             // per second; for example "a.xlsx" at 03/15/2024 14:05:09 becomes
             // "a03152024140509.xlsx". Two uploads of the same name within one second collide, and
             // File.Copy then throws.
-            var fullPath = UploadPath + Path.GetFileNameWithoutExtension(filename) +
+            var fullPath = Path.Combine(UploadPath, Path.GetFileNameWithoutExtension(filename) +
                            DateTime.Now.ToString(CultureInfo.InvariantCulture).Replace("/", "").Replace(":", "")
-                                   .Replace(" ", string.Empty) + Path.GetExtension(filename);
+                                   .Replace(" ", string.Empty) + Path.GetExtension(filename));
 
             File.Copy(filename,fullPath);
 
@@ -153,9 +151,7 @@ namespace ExpenseManager.UI.Process
         private void GenericUpload(string filename, Byte[] fileBytes)
         {
             FileUploadFactory fileUpload = new GenericFileUpload();
-            // The byte upload adds its own separator, while the path-based overload relies on
-            // UploadPath already ending in one.
-            fileUpload.UploadPath = UploadPath + Path.DirectorySeparatorChar;
+            fileUpload.UploadPath = UploadPath;
             fileUpload.UploadFile(filename, fileBytes);
 
             _savedFilename = Path.GetFileName(fileUpload.FileName);

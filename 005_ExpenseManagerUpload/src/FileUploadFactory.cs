@@ -62,7 +62,7 @@ namespace ExpenseManager.Upload
             {
                 // The timestamp follows the current culture, so "/" and ":" are swapped for "-" to
                 // keep the name legal.
-                return this._uploadPath +Path.GetFileNameWithoutExtension(this.FileName) + "$"+ DateTime.Now.ToString().Replace("/","-").Replace(":", "-") + FileExtension;
+                return Path.Combine(this._uploadPath, Path.GetFileNameWithoutExtension(this.FileName) + "$"+ DateTime.Now.ToString().Replace("/","-").Replace(":", "-") + FileExtension);
             }
 
         }
@@ -74,9 +74,7 @@ namespace ExpenseManager.Upload
             if (this.ValidateFile())
             {
                 this._fileName = fileName;
-                // UploadPath is joined without a separator, so it needs a trailing backslash to
-                // land inside the folder.
-                string FileNamePath = this._uploadPath + Path.GetFileNameWithoutExtension(this.FileName) + DateTime.Now.ToString().Replace("/", "").Replace(":", "").Replace(" ", string.Empty) + FileExtension;
+                string FileNamePath = Path.Combine(this._uploadPath, Path.GetFileNameWithoutExtension(this.FileName) + DateTime.Now.ToString().Replace("/", "").Replace(":", "").Replace(" ", string.Empty) + FileExtension);
                 // CreateNew throws if two uploads of one name happen within the same second, as
                 // the stamp has no finer part.
                 FileStream stream = new FileStream(FileNamePath, FileMode.CreateNew, FileAccess.ReadWrite);
