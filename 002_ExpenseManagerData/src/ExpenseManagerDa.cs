@@ -30,20 +30,25 @@ namespace ExpenseManager.Data
 
             int extractedRowCount=0;
             int blankRowCount = 0;
-            while (xldReader.Read())
+            try
             {
-                if (!string.IsNullOrEmpty(Convert.ToString(xldReader[1])))
+                while (xldReader.Read())
                 {
-                    extractedRowCount++;
-                    expenseList.Add(DataLoader<Expense>.LoadRecord(xldReader));
-                }
-                else
-                {
-                    blankRowCount++;
+                    if (!string.IsNullOrEmpty(Convert.ToString(xldReader[1])))
+                    {
+                        extractedRowCount++;
+                        expenseList.Add(DataLoader<Expense>.LoadRecord(xldReader));
+                    }
+                    else
+                    {
+                        blankRowCount++;
+                    }
                 }
             }
-
-            reader.Close();
+            finally
+            {
+                reader.Close();
+            }
             uploadResult.UploadData = expenseList;
             uploadResult.TotalRowCount = extractedRowCount;
             uploadResult.UploadEndTime = DateTime.Now;
@@ -55,8 +60,14 @@ namespace ExpenseManager.Data
             var reader = new ExcelDataReader(_filePath, true);
             var expense = new GroupExpense();
             var query = CommonUtil.CreateQuery(expense, sheetName);
-            reader.ExecuteNonQuery(query, sheetName);
-            reader.Close();
+            try
+            {
+                reader.ExecuteNonQuery(query, sheetName);
+            }
+            finally
+            {
+                reader.Close();
+            }
         }
 
         public void Insert(IList<GroupExpense> expenses, String sheetName)
@@ -64,14 +75,20 @@ namespace ExpenseManager.Data
             var expense = new GroupExpense();
             var query = CommonUtil.InsertQuery(expense, sheetName);
             var reader = new ExcelDataReader(_filePath, true);
-            foreach (var exp in expenses)
+            try
             {
-                reader.ExecuteNonQuery(string.Format(query,
-                                                     exp.Particulars.PrepareForExcel(),
-                                                     exp.DebitSum.ToDecimalExcel(),
-                                                     exp.CreditSum.ToDecimalExcel()), "Report");
+                foreach (var exp in expenses)
+                {
+                    reader.ExecuteNonQuery(string.Format(query,
+                                                         exp.Particulars.PrepareForExcel(),
+                                                         exp.DebitSum.ToDecimalExcel(),
+                                                         exp.CreditSum.ToDecimalExcel()), "Report");
+                }
             }
-            reader.Close();
+            finally
+            {
+                reader.Close();
+            }
             reader = null;
         }
     }

@@ -22,34 +22,41 @@ namespace ExpenseManager.ExcelProcessor
         public List<ExcelInfo> GetExcelInfo()
         {
             var excelReader = new ExcelDataReader(_fileName);
-            var excelInfoList = getSheetsWithRecords(excelReader);
-            foreach (var eInfo in excelInfoList)
+            List<ExcelInfo> excelInfoList;
+            try
             {
-                var firstRow = excelReader.GetHeader(eInfo.SheetName);
-                foreach (var cinfo in ExcelColumns.GetExcelColumns())
+                excelInfoList = getSheetsWithRecords(excelReader);
+                foreach (var eInfo in excelInfoList)
                 {
-                    var header = cinfo.Key;
-                    var rowCount = 1;
-                    foreach (var strVal in firstRow)
+                    var firstRow = excelReader.GetHeader(eInfo.SheetName);
+                    foreach (var cinfo in ExcelColumns.GetExcelColumns())
                     {
-
-                        // Header text and column key are both stripped of line breaks, '#' and '.'
-                        // and lowercased, so "Debit\n" still matches "debit" as a substring.
-                        if (RemoveFormatting(strVal).ToLower()
-                            .IndexOf(RemoveFormatting(header).ToLower(), StringComparison.Ordinal) != -1)
+                        var header = cinfo.Key;
+                        var rowCount = 1;
+                        foreach (var strVal in firstRow)
                         {
-                            eInfo.FileName = _fileName;
-                            // This records the position of the matching entry within the first-row
-                            // list, counted from 1, not a row of the sheet.
-                            eInfo.HeaderRow = rowCount;
-                            eInfo.ExcelFormat = cinfo.Value;
-                            eInfo.IsValid = true;
+
+                            // Header text and column key are both stripped of line breaks, '#' and '.'
+                            // and lowercased, so "Debit\n" still matches "debit" as a substring.
+                            if (RemoveFormatting(strVal).ToLower()
+                                .IndexOf(RemoveFormatting(header).ToLower(), StringComparison.Ordinal) != -1)
+                            {
+                                eInfo.FileName = _fileName;
+                                // This records the position of the matching entry within the first-row
+                                // list, counted from 1, not a row of the sheet.
+                                eInfo.HeaderRow = rowCount;
+                                eInfo.ExcelFormat = cinfo.Value;
+                                eInfo.IsValid = true;
+                            }
+                            rowCount++;
                         }
-                        rowCount++;
                     }
                 }
             }
-            excelReader.Close();
+            finally
+            {
+                excelReader.Close();
+            }
             // The reader is closed before filtering, and sheets that matched no column set are
             // dropped.
             return excelInfoList.FindAll(eInfo => eInfo.IsValid);
