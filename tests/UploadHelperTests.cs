@@ -43,7 +43,7 @@ namespace ExpenseManager.Tests
                 UploadHelper.OnProgress -= onProgress;
             }
 
-            Assert.Equal(new[] { "Jan$ 0", "Feb$ 50" }, progress);
+            Assert.Equal(new[] { "Jan$ 50", "Feb$ 100" }, progress);
             var saved = TestWorkbook.Open(folder + uploadHelper.SavedFileName);
             Assert.Equal(new[] { "Particulars|Debit|Credit", "Mum's gift|20.5|0", "Rent|600|0", "Salary|0|1000", "Total|620.5|1000" },
                 TestWorkbook.Rows(saved, "Jan_Report"));

@@ -92,11 +92,9 @@ namespace ExpenseManager.UI.Process
                                                               excelInfo);
                     if (UploadHelper.OnProgress != null)
                     {
-                        // Value is the count before this sheet is added, so the first report reads
-                        // 0 percent; Maximum counts every sheet, skipped ones included, so the
-                        // percentage may never reach 100.
+                        // Value counts this sheet as done, so the last report reads 100 percent.
                         UploadHelper.OnProgress(this, new ProgressEvent() { Maximum = excelInfoList.Count,
-                            Minimum = 0, Value = count, CurrentSheetName = excelInfo.SheetName });
+                            Minimum = 0, Value = count + 1, CurrentSheetName = excelInfo.SheetName });
                     }
 
                     uploadResult.OrginalFileName = _actualUploadFileName;
@@ -134,13 +132,10 @@ namespace ExpenseManager.UI.Process
 
         private void GenericUpload(string filename)
         {
-            // The invariant-culture timestamp with its separators removed makes the name unique
-            // per second; for example "a.xlsx" at 03/15/2024 14:05:09 becomes
-            // "a03152024140509.xlsx". Two uploads of the same name within one second collide, and
-            // File.Copy then throws.
+            // The invariant-culture timestamp down to the millisecond makes the name unique; for
+            // example "a.xls" at 03/15/2024 14:05:09.123 becomes "a03152024140509123.xls".
             var fullPath = Path.Combine(UploadPath, Path.GetFileNameWithoutExtension(filename) +
-                           DateTime.Now.ToString(CultureInfo.InvariantCulture).Replace("/", "").Replace(":", "")
-                                   .Replace(" ", string.Empty) + Path.GetExtension(filename));
+                           DateTime.Now.ToString("MMddyyyyHHmmssfff", CultureInfo.InvariantCulture) + Path.GetExtension(filename));
 
             File.Copy(filename,fullPath);
 

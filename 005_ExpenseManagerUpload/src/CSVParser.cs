@@ -22,9 +22,7 @@ namespace ExpenseManager.Upload
             schema.AppendLine("Format=TabDelimited");
             schema.AppendLine("TextDelimiter=^");
 
-            // Replacing the name anywhere in the path can also cut a folder that contains the same
-            // text.
-            string SchemaPath = Filename.Replace(fName, string.Empty) + "Schema.ini";
+            string SchemaPath = Path.Combine(Path.GetDirectoryName(Filename), "Schema.ini");
 
 
 
@@ -41,7 +39,7 @@ namespace ExpenseManager.Upload
                 const string schemaIniText = "Extended Properties= \"Text;FMT=TabDelimited;HDR=NO\"";
                 // The Jet text driver takes the folder as its data source and the file name as the
                 // table.
-                string directoryName = csvFilePath.Replace(Path.GetFileName(csvFilePath), string.Empty);
+                string directoryName = Path.GetDirectoryName(csvFilePath);
                 string fileName = Path.GetFileName(csvFilePath);
                 var excelConnection = new System.Data.OleDb.OleDbConnection("Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + directoryName + ";" + schemaIniText);
                 System.Data.OleDb.OleDbCommand excelCommand = new System.Data.OleDb.OleDbCommand("SELECT * FROM [" + fileName.Replace("]", string.Empty) + "]", excelConnection);

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 
 namespace ExpenseManager.Upload
@@ -74,9 +75,7 @@ namespace ExpenseManager.Upload
             if (this.ValidateFile())
             {
                 this._fileName = fileName;
-                string FileNamePath = Path.Combine(this._uploadPath, Path.GetFileNameWithoutExtension(this.FileName) + DateTime.Now.ToString().Replace("/", "").Replace(":", "").Replace(" ", string.Empty) + FileExtension);
-                // CreateNew throws if two uploads of one name happen within the same second, as
-                // the stamp has no finer part.
+                string FileNamePath = Path.Combine(this._uploadPath, Path.GetFileNameWithoutExtension(this.FileName) + DateTime.Now.ToString("MMddyyyyHHmmssfff", CultureInfo.InvariantCulture) + FileExtension);
                 FileStream stream = new FileStream(FileNamePath, FileMode.CreateNew, FileAccess.ReadWrite);
                 try
                 {

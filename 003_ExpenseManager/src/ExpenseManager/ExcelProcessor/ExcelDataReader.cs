@@ -67,13 +67,14 @@ namespace ExpenseManager.ExcelProcessor
         }
 
         /// <summary>
-        /// A read-only file is first made normal so the workbook can be opened for writing.
+        /// With allowEdit, a read-only file is first made normal so the workbook can be opened for
+        /// writing.
         /// </summary>
         public ExcelDataReader(string filePath, bool allowEdit)
         {
-            // This runs before the path is checked, so a missing file fails here with the file
-            // system's exception, not with "Excel File Not found".
-            if ((File.GetAttributes(filePath) & FileAttributes.ReadOnly) == FileAttributes.ReadOnly)
+            // With allowEdit this runs before the path is checked, so a missing file fails here
+            // with the file system's exception, not with "Excel File Not found".
+            if (allowEdit && (File.GetAttributes(filePath) & FileAttributes.ReadOnly) == FileAttributes.ReadOnly)
             {
                 File.SetAttributes(filePath, FileAttributes.Normal);
             }
@@ -148,9 +149,8 @@ namespace ExpenseManager.ExcelProcessor
             {
                 var fileExtension = Path.GetExtension(filePath);
 
-                // Any extension containing ".xls" is accepted, so ".xlsx" and ".xlsm" pass this
-                // check too.
-                if ((fileExtension != null) && (fileExtension.ToLower().IndexOf(".xls", StringComparison.Ordinal) != -1))
+                // Only ".xls": the Jet 4.0 provider's Excel 8.0 driver cannot open ".xlsx" or ".xlsm".
+                if ((fileExtension != null) && (fileExtension.ToLower() == ".xls"))
                 {
                     this._excelFilePath = filePath;
                 }
