@@ -66,14 +66,14 @@ namespace System.Data.OleDb
                 throw new OleDbException("Cannot run: " + _commandText);
             var rows = _connection.ReadRows(select.Groups["table"].Value);
             var result = new DataTable("Table");
+            var hasHeader = _connection.HasHeader && rows.Count > 0;
             if (select.Groups["what"].Value != "*")
             {
                 // count(*) counts the records: with HDR=YES the header row is not one.
                 result.Columns.Add("Expr1000", typeof(int));
-                result.Rows.Add(rows.Count - (_connection.HasHeader && rows.Count > 0 ? 1 : 0));
+                result.Rows.Add(rows.Count - (hasHeader ? 1 : 0));
                 return result;
             }
-            var hasHeader = _connection.HasHeader && rows.Count > 0;
             for (var c = 0; c < (rows.Count > 0 ? rows[0].Length : 0); c++)
             {
                 var name = hasHeader ? Convert.ToString(rows[0][c], CultureInfo.InvariantCulture) : string.Empty;
