@@ -19,12 +19,12 @@ namespace ExpenseManagerApp
             }
             try
             {
-                UploadHelper.UploadPath = Path.TrimEndingDirectorySeparator(args[1]) + Path.DirectorySeparatorChar;
+                UploadHelper.UploadPath = args[1];
                 UploadHelper.OnProgress += (sender, progress) =>
                     Console.WriteLine(progress.CurrentSheetName + ": " + progress.CurrentPercentage + "%");
                 var uploadHelper = UploadHelper.GetInstance();
                 uploadHelper.ProcessExcel(args[0]);
-                Console.WriteLine(UploadHelper.UploadPath + uploadHelper.SavedFileName);
+                Console.WriteLine(Path.Combine(UploadHelper.UploadPath, uploadHelper.SavedFileName));
                 return 0;
             }
             catch (Exception exception)
