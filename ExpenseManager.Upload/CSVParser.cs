@@ -36,17 +36,17 @@ namespace ExpenseManager.Upload
             try
             {
                 CreateSchema(csvFilePath);
-                const string schemaIniText = "Extended Properties= \"Text;FMT=TabDelimited;HDR=NO\"";
+                const string extendedProperties = "Extended Properties= \"Text;FMT=TabDelimited;HDR=NO\"";
                 // The Jet text driver takes the folder as its data source and the file name as the
                 // table.
                 string directoryName = Path.GetDirectoryName(csvFilePath);
                 string fileName = Path.GetFileName(csvFilePath);
-                var excelConnection = new System.Data.OleDb.OleDbConnection("Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + directoryName + ";" + schemaIniText);
+                var excelConnection = new System.Data.OleDb.OleDbConnection("Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + directoryName + ";" + extendedProperties);
                 System.Data.OleDb.OleDbCommand excelCommand = new System.Data.OleDb.OleDbCommand("SELECT * FROM [" + fileName.Replace("]", string.Empty) + "]", excelConnection);
-                System.Data.OleDb.OleDbDataAdapter objAdapter1 = new System.Data.OleDb.OleDbDataAdapter(excelCommand);
+                System.Data.OleDb.OleDbDataAdapter objAdapter = new System.Data.OleDb.OleDbDataAdapter(excelCommand);
                 excelConnection.Open();
                 System.Data.DataSet objDataSet = new System.Data.DataSet();
-                objAdapter1.Fill(objDataSet);
+                objAdapter.Fill(objDataSet);
                 excelConnection.Close();
                 if (objDataSet.Tables.Count > 0)
                 {
