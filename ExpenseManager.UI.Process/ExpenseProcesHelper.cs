@@ -65,9 +65,7 @@ namespace ExpenseManager.UI.Process
         public static UploadResult GetExpenses(string filePath, string sheetName)
         {
             ExpenseManagerDa da = new ExpenseManagerDa(filePath);
-            var expenses = da.ReadFromXl(sheetName);
-
-            return expenses;
+            return da.ReadFromXl(sheetName);
 
         }
         

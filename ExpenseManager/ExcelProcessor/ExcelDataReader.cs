@@ -13,9 +13,8 @@ namespace ExpenseManager.ExcelProcessor
     public class ExcelDataReader
     {
         /// <summary>
-        /// Excel 8.0
+        /// Excel 8.0: the Extended Properties, the third part of the ConnectionString
         /// </summary>
-        /// <Extended Properties the third part of the ConnectionString"></Extended>
         private const string ExtendedProperties = "Extended Properties= \"Excel 8.0;IMEX=1;HDR=YES;TypeGuessRows=0;ImportMixedTypes=Text;\"";
         /// <summary>
         /// @FilePath
@@ -106,8 +105,7 @@ namespace ExpenseManager.ExcelProcessor
             {
                 query = query.Replace(Sheetname, GetSheetName());
             }
-            var oleReader = ExecuteExcelReader(query);
-            return oleReader;
+            return ExecuteExcelReader(query);
         }
 
         public OleDbDataReader ReadXl()
@@ -134,8 +132,7 @@ namespace ExpenseManager.ExcelProcessor
 
             query = string.Format(query, selector);
 
-            var oleReader = ExecuteExcelReader(query);
-            return oleReader;
+            return ExecuteExcelReader(query);
         }
 
         public List<string> GetExcelSheets()
@@ -185,7 +182,7 @@ namespace ExpenseManager.ExcelProcessor
             var reader = ExecuteExcelReader("Select count(*) from [{0}]");
             if (reader.Read())
             {
-                rowCount = Convert.ToInt32((reader)[0]) + 1;
+                rowCount = Convert.ToInt32(reader[0]) + 1;
             }
             reader.Close();
             return rowCount;
@@ -213,10 +210,7 @@ namespace ExpenseManager.ExcelProcessor
         /// </summary>
         private string GetSheetName()
         {
-            var sheetNames = GetExcelSheetNames();
-            var workSheetName = sheetNames[0];
-
-            return workSheetName;
+            return GetExcelSheetNames()[0];
         }
         private List<string> GetExcelSheetNames()
         {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using ExpenseManager.ExcelProcessor;
 using System.Data;
 
 namespace ExpenseManager.ExcelProcessor
@@ -87,7 +86,7 @@ namespace ExpenseManager.ExcelProcessor
                 // failing.
                 if (countReader != null && countReader.FieldCount > 0 && countReader.Read())
                 {
-                    var count = Convert.ToInt32((countReader)[0]);
+                    var count = Convert.ToInt32(countReader[0]);
                     if (count > 0)
                     {
                         var exInfo = new ExcelInfo { SheetName = sheet, Count = count };
@@ -107,13 +106,10 @@ namespace ExpenseManager.ExcelProcessor
     {
         internal static IDictionary<string, ExcelFormat> GetExcelColumns()
         {
-
-            var headerItems = new Dictionary<string, ExcelFormat>
+            return new Dictionary<string, ExcelFormat>
             {
                 {"Date,Particulars,Debit,Credit", ExcelFormat.ExpenseFormat}
             };
-
-            return headerItems;
         }
 
         /// <summary>
